@@ -89,6 +89,9 @@ class CAVungleAds : AdNetwork
 
 	public override void initialize (string gameObjectName, string uniqueDeviceID)
 	{
+		Vungle.onAdStartedEvent += onAdStartedEvent;
+		Vungle.onAdFinishedEvent += onAdFinishedEvent;
+		Vungle.adPlayableEvent += adPlayableEvent;
 	}
 
 	public override bool showAd (int sceneID)
