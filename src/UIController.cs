@@ -64,6 +64,7 @@ public class UIController : MonoBehaviour
     public void Resume(GameObject pauseMenu)
     {
         pauseMenu.SetActive(false);
+        StopAllCoroutines();
         Time.timeScale = 1;
     }
 

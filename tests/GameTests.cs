@@ -170,6 +170,8 @@ public class GameTests
         Play("Resume", "wait 3");
         Assert.Equal(1, Time.timeScale);
         Assert.NotEqual(frozen, logic.timeText.text);
+        Play("Pause", "wait 0.1", "Resume", "wait 0.3");
+        Assert.Equal(1, Time.timeScale);
     }
 
     [Fact]

@@ -210,6 +210,8 @@ namespace UnityEngine
 
         public void StartCoroutine(IEnumerator routine) => Begin(routine, null);
 
+        public void StopAllCoroutines() => routines.RemoveAll(r => r.invoke == null);
+
         public void InvokeRepeating(string methodName, float time, float repeatRate) => Begin(Repeat(methodName, time, repeatRate), methodName);
 
         public void CancelInvoke(string methodName) => routines.RemoveAll(r => r.invoke == methodName);
