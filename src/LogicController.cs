@@ -244,78 +244,78 @@ public class LogicController : MonoBehaviour
             {
                 // The win count is read back from the label, so the on-screen text holds the
                 // running total.
-                hit_run_win_count = Int32.Parse(hitAndRunString[0].ToString());
+                hit_run_win_count = Int32.Parse(hitAndRunString[0]);
                 hit_run_win_count++;
-                hitAndRun.text = string.Empty + hit_run_win_count + " " + hitAndRunString[1].ToString() + " " + hit_run_loss_count;
+                hitAndRun.text = hit_run_win_count + " " + hitAndRunString[1] + " " + hit_run_loss_count;
             }
             else if (mission_number == 1)
             {
-                no_parking_win_count = Int32.Parse(noParkingString[0].ToString());
+                no_parking_win_count = Int32.Parse(noParkingString[0]);
                 no_parking_win_count++;
-                noParking.text = string.Empty + no_parking_win_count + " " + noParkingString[1].ToString() + " " + no_parking_loss_count;
+                noParking.text = no_parking_win_count + " " + noParkingString[1] + " " + no_parking_loss_count;
             }
             else if (mission_number == 2)
             {
-                crossed_redline_win_count = Int32.Parse(crossedRedLineString[0].ToString());
+                crossed_redline_win_count = Int32.Parse(crossedRedLineString[0]);
                 crossed_redline_win_count++;
-                crossedRedLine.text = string.Empty + crossed_redline_win_count + " " + crossedRedLineString[1].ToString() + " " + crossed_redline_loss_count;
+                crossedRedLine.text = crossed_redline_win_count + " " + crossedRedLineString[1] + " " + crossed_redline_loss_count;
             }
             else if (mission_number == 3)
             {
-                overspeeding_win_count = Int32.Parse(overspeedingString[0].ToString());
+                overspeeding_win_count = Int32.Parse(overspeedingString[0]);
                 overspeeding_win_count++;
-                overspeeding.text = string.Empty + overspeeding_win_count + " " + overspeedingString[1].ToString() + " " + overspeeding_loss_count;
+                overspeeding.text = overspeeding_win_count + " " + overspeedingString[1] + " " + overspeeding_loss_count;
             }
             else if (mission_number == 4)
             {
-                oneway_lane_win_count = Int32.Parse(onewayLaneString[0].ToString());
+                oneway_lane_win_count = Int32.Parse(onewayLaneString[0]);
                 oneway_lane_win_count++;
-                onewayLane.text = string.Empty + oneway_lane_win_count + " " + onewayLaneString[1].ToString() + " " + oneway_lane_loss_count;
+                onewayLane.text = oneway_lane_win_count + " " + onewayLaneString[1] + " " + oneway_lane_loss_count;
             }
             else if (mission_number == 5)
             {
-                traffic_jam_win_count = Int32.Parse(trafficJamString[0].ToString());
+                traffic_jam_win_count = Int32.Parse(trafficJamString[0]);
                 traffic_jam_win_count++;
-                trafficJam.text = string.Empty + traffic_jam_win_count + " " + trafficJamString[1].ToString() + " " + traffic_jam_loss_count;
+                trafficJam.text = traffic_jam_win_count + " " + trafficJamString[1] + " " + traffic_jam_loss_count;
             }
         }
         else if (win_or_loss.Equals("loss"))
         {
             if (mission_number == 0)
             {
-                hit_run_loss_count = Int32.Parse(hitAndRunString[2].ToString());
+                hit_run_loss_count = Int32.Parse(hitAndRunString[2]);
                 hit_run_loss_count++;
-                hitAndRun.text = string.Empty + hit_run_win_count + " " + hitAndRunString[1].ToString() + " " + hit_run_loss_count;
+                hitAndRun.text = hit_run_win_count + " " + hitAndRunString[1] + " " + hit_run_loss_count;
             }
             else if (mission_number == 1)
             {
-                no_parking_loss_count = Int32.Parse(noParkingString[2].ToString());
+                no_parking_loss_count = Int32.Parse(noParkingString[2]);
                 no_parking_loss_count++;
-                noParking.text = string.Empty + no_parking_win_count + " " + noParkingString[1].ToString() + " " + no_parking_loss_count;
+                noParking.text = no_parking_win_count + " " + noParkingString[1] + " " + no_parking_loss_count;
             }
             else if (mission_number == 2)
             {
-                crossed_redline_loss_count = Int32.Parse(crossedRedLineString[2].ToString());
+                crossed_redline_loss_count = Int32.Parse(crossedRedLineString[2]);
                 crossed_redline_loss_count++;
-                crossedRedLine.text = string.Empty + crossed_redline_win_count + " " + crossedRedLineString[1].ToString() + " " + crossed_redline_loss_count;
+                crossedRedLine.text = crossed_redline_win_count + " " + crossedRedLineString[1] + " " + crossed_redline_loss_count;
             }
             else if (mission_number == 3)
             {
-                overspeeding_loss_count = Int32.Parse(overspeedingString[2].ToString());
+                overspeeding_loss_count = Int32.Parse(overspeedingString[2]);
                 overspeeding_loss_count++;
-                overspeeding.text = string.Empty + overspeeding_win_count + " " + overspeedingString[1].ToString() + " " + overspeeding_loss_count;
+                overspeeding.text = overspeeding_win_count + " " + overspeedingString[1] + " " + overspeeding_loss_count;
             }
             else if (mission_number == 4)
             {
-                oneway_lane_loss_count = Int32.Parse(onewayLaneString[2].ToString());
+                oneway_lane_loss_count = Int32.Parse(onewayLaneString[2]);
                 oneway_lane_loss_count++;
-                onewayLane.text = string.Empty + oneway_lane_win_count + " " + onewayLaneString[1].ToString() + " " + oneway_lane_loss_count;
+                onewayLane.text = oneway_lane_win_count + " " + onewayLaneString[1] + " " + oneway_lane_loss_count;
             }
             else if (mission_number == 5)
             {
-                traffic_jam_loss_count = Int32.Parse(trafficJamString[2].ToString());
+                traffic_jam_loss_count = Int32.Parse(trafficJamString[2]);
                 traffic_jam_loss_count++;
-                trafficJam.text = string.Empty + traffic_jam_win_count + " " + trafficJamString[1].ToString() + " " + traffic_jam_loss_count;
+                trafficJam.text = traffic_jam_win_count + " " + trafficJamString[1] + " " + traffic_jam_loss_count;
             }
         }
     }
