@@ -7,8 +7,7 @@ class CAHeyzapInterstitial : AdNetwork
 	#region implemented abstract members of AdNetwork
 	public override bool showAd (int sceneID)
 	{
-		bool retValue = false;
-		return retValue;
+		return false;
 	}
 
 	/// <summary>
@@ -32,8 +31,7 @@ class CAHeyzapVideo : AdNetwork
 
 	public override bool showAd (int sceneID)
 	{
-		bool retValue = false;
-		return retValue;
+		return false;
 	}
 
 	public override bool IsAdAvailable (int sceneID)
@@ -60,8 +58,7 @@ class CAStartAppInterstitial : AdNetwork
 
 	public override bool showAd (int sceneID)
 	{
-		bool retValue = false;
-		return retValue;
+		return false;
 	}
 
 	#endregion
