@@ -4,7 +4,7 @@ using UnityEngine;
 public class CABannerSettings
 {	
 	public bool enabled;
-	public global::GoogleMobileAds.Api.AdPosition position;
+	public GoogleMobileAds.Api.AdPosition position;
 	public AdNetworkTypeBanner adType = (AdNetworkTypeBanner)28;
 	public AdmobBannerSize size = AdmobBannerSize.SmartBanner;
 	public CABannerSettings()
@@ -55,7 +55,7 @@ public class CANativeAdSettings
 {
 	public bool enabled;
 	public NativeAds adType = NativeAds.ADMOBNATIVEAD;
-	public global::GoogleMobileAds.Api.AdPosition position;
+	public GoogleMobileAds.Api.AdPosition position;
 	public int width;
 	public int height;
 	public CANativeAdSettings()

@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class ControlAgent : MonoBehaviour {
 
-	UnityEngine.NavMeshAgent agent;
+	NavMeshAgent agent;
 	public Transform destination;
 	public Transform destination2;
 	public Transform startingPoint;
@@ -10,7 +10,7 @@ public class ControlAgent : MonoBehaviour {
 
 
 	void Awake(){
-		agent = gameObject.GetComponent<UnityEngine.NavMeshAgent>();
+		agent = gameObject.GetComponent<NavMeshAgent>();
 	}
 
 
